@@ -879,7 +879,33 @@ namespace RFID_Demo_Software
 
         private void Form1_Load(object sender, EventArgs e)
         {
+            COMPorts.Items.AddRange(SerialPort.GetPortNames());
+            AutoCOMConnect();
+        }
 
+        private void COMPorts_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ConnectToPort(COMPorts.SelectedItem.ToString());
+        }
+
+        private void ChangeCOM_wo_Handler(int index)
+        {
+            COMPorts.SelectedIndexChanged -= new System.EventHandler(this.COMPorts_SelectedIndexChanged);
+            COMPorts.SelectedIndex = index;
+            COMPorts.SelectedIndexChanged += new System.EventHandler(this.COMPorts_SelectedIndexChanged);
+        }
+
+        private string CheckForReader(string portName)
+        {
+            string reply;
+
+            serialPort1.Close();
+            serialPort1.PortName = portName;
+            serialPort1.ReadTimeout = 500;
+            reply = COM_Transceive("01010908");
+            if (reply == "")
+                return null;
+            return reply;
         }
 
     

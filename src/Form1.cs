@@ -14,6 +14,11 @@ namespace RFID_Demo_Software
     {
         private System.ComponentModel.IContainer components = null;
 
+        private const int MAX_COM_PORTS = 256;
+        private string error = "0";
+
+        delegate void SetTextCallback(string text);
+
         private bool[] ReaderFoundOnCOM = new bool[MAX_COM_PORTS];
         private string[] ReaderStringFoundOnCOM = new string[MAX_COM_PORTS];
         // Display Current Bytes and #Display Current Bytes from Picotag Command Code
