@@ -33,16 +33,17 @@ namespace RFID_Demo_Software.Tests
             }
         }
 
-        public Reader()
+        /// <param name="device">the command behind the port; by default the reader stand-in</param>
+        public Reader(string device = null)
         {
             string exe = Path.Combine(Root, "stubs", "ReaderStandIn", "bin", "ReaderStandIn.exe");
-            var start = new ProcessStartInfo("socat", "PTY,link=" + Port + ",raw,echo=0 \"EXEC:mono " + exe + "\"");
+            var start = new ProcessStartInfo("socat", "PTY,link=" + Port + ",raw,echo=0 \"EXEC:" + (device ?? "mono " + exe) + "\"");
             start.UseShellExecute = false;
             start.RedirectStandardError = true;
             socat = Process.Start(start);
             socat.ErrorDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
             socat.BeginErrorReadLine();
-            WaitFor(() => Log.Contains("ready") && File.Exists(Port));
+            WaitFor(() => (device != null || Log.Contains("ready")) && File.Exists(Port));
         }
 
         public string Log

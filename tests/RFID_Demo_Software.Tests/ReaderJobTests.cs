@@ -309,6 +309,23 @@ namespace RFID_Demo_Software.Tests
         }
 
         [Fact]
+        public void SilentReader_GivesCrcFailedAndNoBatteryInfo()
+        {
+            using (new Reader("sleep 60"))
+                WithForm(form =>
+                {
+                    Get<ComboBox>(form, "COMPorts").SelectedItem = Reader.Port;
+                    ReadPage(form, "8");
+                    Assert.Equal("CRC Failed", Text(form, "Pass_Fail_textBox"));
+                    Assert.Equal("Lock undefined", Text(form, "lock_unlock_textBox"));
+                    Assert.Equal(new[] { "", "", "", "", "", "" }, Data(form));
+                    Click(form, "BatteryCheck_button");
+                    Assert.Equal("No Bat Info", Text(form, "Battery_Level_textBox"));
+                    Assert.Equal("Fail", Text(form, "Success_textBox"));
+                }, false);
+        }
+
+        [Fact]
         public void ReaderButton_WithoutAPort_ShowsNoValidComConnection()
         {
             WithForm(form =>
