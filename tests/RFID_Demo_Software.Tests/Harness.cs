@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -34,16 +35,23 @@ namespace RFID_Demo_Software.Tests
         }
 
         /// <param name="device">the command behind the port; by default the reader stand-in</param>
-        public Reader(string device = null)
+        /// <param name="replies">a sed script that the stand-in's replies pass through</param>
+        public Reader(string device = null, string replies = null)
         {
             string exe = Path.Combine(Root, "stubs", "ReaderStandIn", "bin", "ReaderStandIn.exe");
+            if (replies != null)
+            {
+                string script = Path.GetTempFileName();
+                File.WriteAllText(script, "mono " + exe + " | sed -u '" + replies + "'\n");
+                device = "sh " + script;
+            }
             var start = new ProcessStartInfo("socat", "PTY,link=" + Port + ",raw,echo=0 \"EXEC:" + (device ?? "mono " + exe) + "\"");
             start.UseShellExecute = false;
             start.RedirectStandardError = true;
             socat = Process.Start(start);
             socat.ErrorDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
             socat.BeginErrorReadLine();
-            WaitFor(() => (device != null || Log.Contains("ready")) && File.Exists(Port));
+            WaitFor(() => (device != null && replies == null || Log.Contains("ready")) && File.Exists(Port));
         }
 
         public string Log
@@ -100,6 +108,35 @@ namespace RFID_Demo_Software.Tests
             Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the form did not finish (a message box?)");
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        /// <summary>
+        /// Runs the action and closes each message box that it shows; returns their captions and texts.
+        /// </summary>
+        public static List<string> Dismissing(Form1 form, Action action)
+        {
+            var shown = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms)
+                    if (box != form)
+                    {
+                        shown.Add(box.Text + " | " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                        box.Close();
+                        return;
+                    }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return shown;
         }
 
         public static T Get<T>(Form1 form, string name)
