@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using System.IO;
 using System.IO.Ports;
 
 namespace RFID_Demo_Software
@@ -829,7 +830,7 @@ namespace RFID_Demo_Software
                 }
                 catch (UnauthorizedAccessException unauthorized)
                 {
-                    // Only these three exception types are handled here, and each message names
+                    // Only these four exception types are handled here, and each message names
                     // the selected page. UnauthorizedAccessException is raised by Open when the
                     // port is already in use.
                     MessageBox.Show("Programm Page " + programpage_comboBox.SelectedItem.ToString() + ": " + unauthorized.Message, "Serial Communication Error");
@@ -844,6 +845,11 @@ namespace RFID_Demo_Software
                 {
                     // This is reached when a read waits past the 500 ms ReadTimeout.
                     MessageBox.Show("Programm Page " + programpage_comboBox.SelectedItem.ToString() + ": " + timeout.Message, "Serial Communication Error");
+                }
+                catch (IOException io)
+                {
+                    // Open raises this when the selected port no longer exists.
+                    MessageBox.Show("Programm Page " + programpage_comboBox.SelectedItem.ToString() + ": " + io.Message, "Serial Communication Error");
                 }
             }
         }

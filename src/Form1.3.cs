@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.IO.Ports;
 using System.Text;
 using System.Windows.Forms;
@@ -499,6 +500,10 @@ namespace RFID_Demo_Software
                 {
                     MessageBox.Show("Lock Page " + lockpage_comboBox.SelectedItem.ToString() + ": " + tex.Message, "Serial Communication Error");
                 }
+                catch (IOException iex)
+                {
+                    MessageBox.Show("Lock Page " + lockpage_comboBox.SelectedItem.ToString() + ": " + iex.Message, "Serial Communication Error");
+                }
             }
         }//END void lockpage_button_Click_1(object sender, EventArgs e)
 
@@ -793,6 +798,10 @@ namespace RFID_Demo_Software
             catch (TimeoutException tex)
             {
                 MessageBox.Show("MSP Access: " + tex.Message, "Serial Communication Error");
+            }
+            catch (IOException iex)
+            {
+                MessageBox.Show("MSP Access: " + iex.Message, "Serial Communication Error");
             }
             catch (FormatException fex)
             {

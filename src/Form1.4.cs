@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Threading;
+using System.IO;
 using System.IO.Ports;
 
 
@@ -237,6 +238,10 @@ namespace RFID_Demo_Software
                 MessageBox.Show("Battery Check: " + ex5.Message, "Serial Communication Error");
 
             }
+            catch (IOException ex6)
+            {
+                MessageBox.Show("Battery Check: " + ex6.Message, "Serial Communication Error");
+            }
 
         }
 
@@ -339,6 +344,10 @@ namespace RFID_Demo_Software
             catch (TimeoutException ex5)
             {
                 MessageBox.Show("Battery Charge: " + ex5.Message);
+            }
+            catch (IOException ex6)
+            {
+                MessageBox.Show("Battery Charge: " + ex6.Message);
             }
 
         }
@@ -610,6 +619,13 @@ namespace RFID_Demo_Software
             catch (TimeoutException ex5)
             {
                 MessageBox.Show("Programm Page 9: " + ex5.Message, "Serial Communication Error");
+                Success_textBox.Text = "Communication Error";
+                Success_textBox.BackColor = Color.Red;
+
+            }
+            catch (IOException ex6)
+            {
+                MessageBox.Show("Programm Page 9: " + ex6.Message, "Serial Communication Error");
                 Success_textBox.Text = "Communication Error";
                 Success_textBox.BackColor = Color.Red;
 
@@ -909,6 +925,14 @@ namespace RFID_Demo_Software
             catch (TimeoutException ex5)
             {
                 MessageBox.Show("MSP Access: " + ex5.Message, "Serial Communication Error");
+                Success_textBox.Text = "Communication Error";
+                MSP_Access_Demo_button.Enabled = true;
+                Success_textBox.BackColor = Color.Red;
+
+            }
+            catch (IOException ex6)
+            {
+                MessageBox.Show("MSP Access: " + ex6.Message, "Serial Communication Error");
                 Success_textBox.Text = "Communication Error";
                 MSP_Access_Demo_button.Enabled = true;
                 Success_textBox.BackColor = Color.Red;

@@ -169,6 +169,13 @@ namespace RFID_Demo_Software
                 Success_textBox.BackColor = System.Drawing.Color.Red;
                 error = "Serial";
             }
+            catch (System.IO.IOException IOExcept)
+            {
+                MessageBox.Show("Battery Charge" + ": " + IOExcept.Message, "Serial Communication Error");
+                Success_textBox.Text = "Communication Error";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                error = "Serial";
+            }
 
         }
        
@@ -349,6 +356,15 @@ namespace RFID_Demo_Software
             catch (System.TimeoutException SPortException)
             {
                 MessageBox.Show("Power off (Read Page 3)" + ": " + SPortException.Message, "Serial Communication Error");
+                Success_textBox.Text = "Communication Error";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                if (error == "0") {
+                    error = "Serial";
+                }
+            }
+            catch (System.IO.IOException IOExcept)
+            {
+                MessageBox.Show("Power off (Read Page 3)" + ": " + IOExcept.Message, "Serial Communication Error");
                 Success_textBox.Text = "Communication Error";
                 Success_textBox.BackColor = System.Drawing.Color.Red;
                 if (error == "0") {
@@ -596,6 +612,14 @@ namespace RFID_Demo_Software
             }
             catch (System.TimeoutException SPortException) {
                 MessageBox.Show("Power off (Read Page 3)" + ": " + SPortException.Message, "Serial Communication Error");
+                Success_textBox.Text = "Communication Error";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                if (error == "0") {
+                    error = "Serial";
+                }
+            }
+            catch (System.IO.IOException IOExcept) {
+                MessageBox.Show("Power off (Read Page 3)" + ": " + IOExcept.Message, "Serial Communication Error");
                 Success_textBox.Text = "Communication Error";
                 Success_textBox.BackColor = System.Drawing.Color.Red;
                 if (error == "0") {
@@ -943,6 +967,13 @@ namespace RFID_Demo_Software
             catch (System.TimeoutException SPortException)
             {
                 MessageBox.Show("MSP Access" + ": " + SPortException.Message, "Serial Communication Error");
+                Success_textBox.Text = "Communication Error";
+                MSP_Access_Demo_button.Enabled = true;
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+            }
+            catch (System.IO.IOException IOExcept)
+            {
+                MessageBox.Show("MSP Access" + ": " + IOExcept.Message, "Serial Communication Error");
                 Success_textBox.Text = "Communication Error";
                 MSP_Access_Demo_button.Enabled = true;
                 Success_textBox.BackColor = System.Drawing.Color.Red;

@@ -143,6 +143,13 @@ namespace RFID_Demo_Software
                 Success_textBox.BackColor = System.Drawing.Color.Red;
                 error = "Serial";
             }
+            catch (IOException err)
+            {
+                MessageBox.Show("Battery Charge: " + err.Message, "Serial Communication Error");
+                Success_textBox.Text = "Communication Error";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                error = "Serial";
+            }
 
 
         } // end power on function
@@ -746,6 +753,10 @@ namespace RFID_Demo_Software
                 MessageBox.Show("Read Page " + readpage_comboBox.SelectedItem.ToString() + ": " + err.Message, "Serial Communication Error");
             }
             catch (TimeoutException err)
+            {
+                MessageBox.Show("Read Page " + readpage_comboBox.SelectedItem.ToString() + ": " + err.Message, "Serial Communication Error");
+            }
+            catch (IOException err)
             {
                 MessageBox.Show("Read Page " + readpage_comboBox.SelectedItem.ToString() + ": " + err.Message, "Serial Communication Error");
             }

@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using System.Timers;
+using System.IO;
 using System.IO.Ports;
 
 namespace RFID_Demo_Software
@@ -544,12 +545,16 @@ namespace RFID_Demo_Software
             }
             catch (UnauthorizedAccessException ex)
             {
-                // Only UnauthorizedAccessException, TimeoutException and FormatException are
-                // caught here. Any other exception from the port or from parsing leaves this
-                // handler.
+                // Only UnauthorizedAccessException, TimeoutException, IOException and
+                // FormatException are caught here. Any other exception from the port or from
+                // parsing leaves this handler.
                 MessageBox.Show("Read Page " + readpage_comboBox.SelectedItem.ToString() + ": " + ex.Message, "Serial Communication Error");
             }
             catch (TimeoutException ex)
+            {
+                MessageBox.Show("Read Page " + readpage_comboBox.SelectedItem.ToString() + ": " + ex.Message, "Serial Communication Error");
+            }
+            catch (IOException ex)
             {
                 MessageBox.Show("Read Page " + readpage_comboBox.SelectedItem.ToString() + ": " + ex.Message, "Serial Communication Error");
             }

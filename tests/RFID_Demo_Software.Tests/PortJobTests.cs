@@ -39,6 +39,22 @@ namespace RFID_Demo_Software.Tests
                     ports.Items.Add("/dev/ttyNONE");
                     ports.SelectedItem = "/dev/ttyNONE";
                     Assert.Equal("Failed to open COM Port </dev/ttyNONE> | ", Status(form));
+                    // Each job reports the port that can't be opened in one message box.
+                    foreach (string job in new[]
+                    {
+                        "tabPage1 ReadPage_button", "tabPage1 programpage_button", "tabPage1 lockpage_button",
+                        "tabPage1 MSPAccess_button", "tabPage1 Battery_Charge_button", "tabPage1 BatteryCheck_button",
+                        "tabPage1 Test_button", "tabPage1 PE_Button", "tabPage2 Configure_Push_button",
+                        "tabPage2 MSP_Access_Demo_button", "tabPage2 Power_On_button", "tabPage2 Power_Off_button",
+                        "tabPage2 MSP_BatCheck_Demo_button"
+                    })
+                    {
+                        Tab(form, job.Split(' ')[0]);
+                        Assert.Single(Dismissing(form, () => Click(form, job.Split(' ')[1])));
+                    }
+                    Get<CheckBox>(form, "Selective_checkBox").Checked = true;
+                    Assert.Equal(2, Dismissing(form, () => Click(form, "Extended_Mode_button")).Count);
+                    Assert.Equal("Communication Error", Text(form, "Success_textBox"));
                 }, false);
         }
 
