@@ -19,6 +19,12 @@ namespace RFID_Demo_Software
             // PortName cannot be changed on an open port, so the port is closed first. Close on a
             // port that is not open does nothing.
             serialPort1.Close();
+            if (COMPorts.SelectedItem == null) //nothing in combobox
+            {
+                Success_textBox.Text = "No valid COM connection";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                return;
+            }
             // Serial Port name aus der ComboBox
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
@@ -196,6 +202,12 @@ namespace RFID_Demo_Software
             readpage_textbox.Clear();
             // PortName cannot be changed on an open port, hence the Close first.
             serialPort1.Close();
+            if (COMPorts.SelectedItem == null) //nothing in combobox
+            {
+                Success_textBox.Text = "No valid COM connection";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                return;
+            }
             // Serial Porte name aus der ComboBox
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
@@ -556,6 +568,12 @@ namespace RFID_Demo_Software
 
             readpage_textbox.Clear();
             serialPort1.Close();
+            if (COMPorts.SelectedItem == null) //nothing in combobox
+            {
+                Success_textBox.Text = "No valid COM connection";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                return;
+            }
             // Serial Porte name aus der ComboBox
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
@@ -656,6 +674,12 @@ namespace RFID_Demo_Software
 
             readpage_textbox.Clear();
             serialPort1.Close();
+            if (COMPorts.SelectedItem == null) //nothing in combobox
+            {
+                Success_textBox.Text = "No valid COM connection";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                return;
+            }
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
             Crc16Ccitt crc16 = new Crc16Ccitt(InitialCrcValue.NonZero2);

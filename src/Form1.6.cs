@@ -23,8 +23,14 @@ namespace RFID_Demo_Software
 
             // COM config settings
             serialPort1.Close();
-            // A port must already be selected in COMPorts. Unlike power_off_function, there is no
-            // null check before this line.
+            // Check if Reader is selected in pulldown. The failure is recorded for Extended mode.
+            if (COMPorts.SelectedItem == null)
+            {
+                Success_textBox.Text = "No valid COM connection";
+                Success_textBox.BackColor = System.Drawing.Color.Red;
+                error = "Serial";
+                return;
+            }
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
             Crc16Ccitt crcSpecialInit = new Crc16Ccitt(InitialCrcValue.NonZero2);
@@ -338,6 +344,12 @@ namespace RFID_Demo_Software
             readpage_textbox.Clear();
             txsend_textBox.Clear();
             serialPort1.Close();
+            if (COMPorts.SelectedItem == null)
+            {
+                Pass_Fail_textBox.Text = "No valid COM connection";
+                Pass_Fail_textBox.BackColor = System.Drawing.Color.Red;
+                return;
+            }
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
             string tx;
@@ -694,6 +706,12 @@ namespace RFID_Demo_Software
             readpage_textbox.Clear();
             txsend_textBox.Clear();
             serialPort1.Close();
+            if (COMPorts.SelectedItem == null)
+            {
+                Pass_Fail_textBox.Text = "No valid COM connection";
+                Pass_Fail_textBox.BackColor = System.Drawing.Color.Red;
+                return;
+            }
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
             string tx;

@@ -332,6 +332,22 @@ namespace RFID_Demo_Software.Tests
             {
                 Click(form, "ReadPage_button");
                 Assert.Equal("No valid COM connection", Text(form, "Pass_Fail_textBox"));
+                foreach (string job in new[]
+                {
+                    "tabPage1 Test_button Success_textBox", "tabPage1 read_whole_trp_button Pass_Fail_textBox",
+                    "tabPage1 PE_Button Pass_Fail_textBox", "tabPage2 Power_On_button Success_textBox",
+                    "tabPage2 Power_Off_button Success_textBox", "tabPage2 MSP_BatCheck_Demo_button Success_textBox"
+                })
+                {
+                    string[] parts = job.Split(' ');
+                    Set(form, parts[2], "");
+                    Tab(form, parts[0]);
+                    Click(form, parts[1]);
+                    Assert.Equal("No valid COM connection", Text(form, parts[2]));
+                }
+                Get<CheckBox>(form, "Selective_checkBox").Checked = true;
+                Click(form, "Extended_Mode_button");
+                Assert.Equal("Communication Error", Text(form, "Success_textBox"));
             }, false);
         }
     }
