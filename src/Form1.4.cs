@@ -250,8 +250,7 @@ namespace RFID_Demo_Software
         #region Battery Charge
         /// <summary>
         /// Sends one of two prebuilt frames, picked by command, then switches the panel to the
-        /// charging view. The panel changes only if the transceive returns without one of the
-        /// exceptions caught below.
+        /// charging view. The panel changes only if the reply passes its CRC check.
         /// </summary>
         private void Battery_Charge_button_Click_1(object sender, EventArgs e)
         {
@@ -308,29 +307,37 @@ namespace RFID_Demo_Software
                 ss = COM_Transceive(SendOut_temp);
                 CRCApion = CRC_Check(ss);
 
-                Battery_Charge_button.Text = "Charging";
-                Pass_Fail_textBox.Text = "CRC Correct";
-                Pass_Fail_textBox.BackColor = Color.Lime;
-                U_Dat1_label.Text = "No Information about Device";
-                U_Dat2_label.Text = "";
-                U_Dat3_label.Text = "";
-                U_Dat4_label.Text = "";
-                U_Dat5_label.Text = "";
-                U_Dat6_label.Text = "";
+                if (CRCApion[0] == 0 & CRCApion[1] == 0)
+                {
+                    Battery_Charge_button.Text = "Charging";
+                    Pass_Fail_textBox.Text = "CRC Correct";
+                    Pass_Fail_textBox.BackColor = Color.Lime;
+                    U_Dat1_label.Text = "No Information about Device";
+                    U_Dat2_label.Text = "";
+                    U_Dat3_label.Text = "";
+                    U_Dat4_label.Text = "";
+                    U_Dat5_label.Text = "";
+                    U_Dat6_label.Text = "";
 
-                // The data boxes are hidden because this action shows no reply bytes.
-                U_Dat1_textBox.Visible = false;
-                U_Dat2_textBox.Visible = false;
-                U_Dat3_textBox.Visible = false;
-                U_Dat4_textBox.Visible = false;
-                U_Dat5_textBox.Visible = false;
-                U_Dat6_textBox.Visible = false;
+                    // The data boxes are hidden because this action shows no reply bytes.
+                    U_Dat1_textBox.Visible = false;
+                    U_Dat2_textBox.Visible = false;
+                    U_Dat3_textBox.Visible = false;
+                    U_Dat4_textBox.Visible = false;
+                    U_Dat5_textBox.Visible = false;
+                    U_Dat6_textBox.Visible = false;
 
-                program_done_textBox.Text = "Not programmed";
-                program_done_textBox.BackColor = Color.Red;
+                    program_done_textBox.Text = "Not programmed";
+                    program_done_textBox.BackColor = Color.Red;
 
-                lock_unlock_textBox.Text = "Page Locked";
-                lock_unlock_textBox.BackColor = Color.Red;
+                    lock_unlock_textBox.Text = "Page Locked";
+                    lock_unlock_textBox.BackColor = Color.Red;
+                }
+                else
+                {
+                    Pass_Fail_textBox.Text = "CRC Failed";
+                    Pass_Fail_textBox.BackColor = Color.Red;
+                }
 
             }
             catch (UnauthorizedAccessException ex1)

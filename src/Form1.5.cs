@@ -123,35 +123,44 @@ namespace RFID_Demo_Software
                 Success_textBox.Text = "Fail";
                 Success_textBox.BackColor = System.Drawing.Color.Red;
 
-                Battery_Charge_button.Text = "Charging";
+                // The nine bytes include the received CRC, so only 00 00 counts as correct.
+                if (RETVals_CRC[0] == 0x00 && RETVals_CRC[1] == 0x00)
+                {
+                    Battery_Charge_button.Text = "Charging";
 
 
-                Pass_Fail_textBox.Text = "CRC Correct";
-                Pass_Fail_textBox.BackColor = System.Drawing.Color.Lime;
+                    Pass_Fail_textBox.Text = "CRC Correct";
+                    Pass_Fail_textBox.BackColor = System.Drawing.Color.Lime;
 
-                Success_textBox.Text = "Success";
-                Success_textBox.BackColor = System.Drawing.Color.Lime;
-                error = "0";
+                    Success_textBox.Text = "Success";
+                    Success_textBox.BackColor = System.Drawing.Color.Lime;
+                    error = "0";
 
-                U_Dat1_label.Text = "No Information about Device";
-                U_Dat2_label.Text = "";
-                U_Dat3_label.Text = "";
-                U_Dat4_label.Text = "";
-                U_Dat5_label.Text = "";
-                U_Dat6_label.Text = "";
+                    U_Dat1_label.Text = "No Information about Device";
+                    U_Dat2_label.Text = "";
+                    U_Dat3_label.Text = "";
+                    U_Dat4_label.Text = "";
+                    U_Dat5_label.Text = "";
+                    U_Dat6_label.Text = "";
 
-                U_Dat1_textBox.Visible = false;
-                U_Dat2_textBox.Visible = false;
-                U_Dat3_textBox.Visible = false;
-                U_Dat4_textBox.Visible = false;
-                U_Dat5_textBox.Visible = false;
-                U_Dat6_textBox.Visible = false;
+                    U_Dat1_textBox.Visible = false;
+                    U_Dat2_textBox.Visible = false;
+                    U_Dat3_textBox.Visible = false;
+                    U_Dat4_textBox.Visible = false;
+                    U_Dat5_textBox.Visible = false;
+                    U_Dat6_textBox.Visible = false;
 
-                program_done_textBox.Text = "Not programmed";
-                program_done_textBox.BackColor = System.Drawing.Color.Red;
+                    program_done_textBox.Text = "Not programmed";
+                    program_done_textBox.BackColor = System.Drawing.Color.Red;
 
-                lock_unlock_textBox.Text = "Page Locked";
-                lock_unlock_textBox.BackColor = System.Drawing.Color.Red;
+                    lock_unlock_textBox.Text = "Page Locked";
+                    lock_unlock_textBox.BackColor = System.Drawing.Color.Red;
+                }
+                else
+                {
+                    Pass_Fail_textBox.Text = "CRC Failed";
+                    Pass_Fail_textBox.BackColor = System.Drawing.Color.Red;
+                }
             }
 
             catch (UnauthorizedAccessException Except)

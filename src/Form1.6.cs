@@ -90,32 +90,41 @@ namespace RFID_Demo_Software
 
                         Success_textBox.Text = "Fail";
                         Success_textBox.BackColor = System.Drawing.Color.Red;
-                        // device is charged - pass CRC ok
-                        Battery_Charge_button.Text = "Charging";
-                        Pass_Fail_textBox.Text = "CRC Correct";
-                        Pass_Fail_textBox.BackColor = System.Drawing.Color.Lime;
-                        Success_textBox.Text = "Success";
-                        Success_textBox.BackColor = System.Drawing.Color.Lime;
-                        // Later steps record a new error only while error is "0", so this reset
-                        // lets the next failure be recorded.
-                        error = "0";
-                        U_Dat1_label.Text = "No Information about Device";
-                        U_Dat2_label.Text = "";
-                        U_Dat3_label.Text = "";
-                        U_Dat4_label.Text = "";
-                        U_Dat5_label.Text = "";
-                        U_Dat6_label.Text = "";
-                        U_Dat1_textBox.Visible = false;
-                        U_Dat2_textBox.Visible = false;
-                        U_Dat3_textBox.Visible = false;
-                        U_Dat4_textBox.Visible = false;
-                        U_Dat5_textBox.Visible = false;
-                        U_Dat6_textBox.Visible = false;
-                        // reset read&trim tab
-                        program_done_textBox.Text = "Not programmed";
-                        program_done_textBox.BackColor = System.Drawing.Color.Red;
-                        lock_unlock_textBox.Text = "Page Locked";
-                        lock_unlock_textBox.BackColor = System.Drawing.Color.Red;
+                        if (crc2[0] == 0x00 && crc2[1] == 0x00)
+                        {
+                            // device is charged - pass CRC ok
+                            Battery_Charge_button.Text = "Charging";
+                            Pass_Fail_textBox.Text = "CRC Correct";
+                            Pass_Fail_textBox.BackColor = System.Drawing.Color.Lime;
+                            Success_textBox.Text = "Success";
+                            Success_textBox.BackColor = System.Drawing.Color.Lime;
+                            // Later steps record a new error only while error is "0", so this reset
+                            // lets the next failure be recorded.
+                            error = "0";
+                            U_Dat1_label.Text = "No Information about Device";
+                            U_Dat2_label.Text = "";
+                            U_Dat3_label.Text = "";
+                            U_Dat4_label.Text = "";
+                            U_Dat5_label.Text = "";
+                            U_Dat6_label.Text = "";
+                            U_Dat1_textBox.Visible = false;
+                            U_Dat2_textBox.Visible = false;
+                            U_Dat3_textBox.Visible = false;
+                            U_Dat4_textBox.Visible = false;
+                            U_Dat5_textBox.Visible = false;
+                            U_Dat6_textBox.Visible = false;
+                            // reset read&trim tab
+                            program_done_textBox.Text = "Not programmed";
+                            program_done_textBox.BackColor = System.Drawing.Color.Red;
+                            lock_unlock_textBox.Text = "Page Locked";
+                            lock_unlock_textBox.BackColor = System.Drawing.Color.Red;
+                        }
+                        else
+                        {
+                            Pass_Fail_textBox.Text = "CRC Failed";
+                            Pass_Fail_textBox.BackColor = System.Drawing.Color.Red;
+                            error = "Read_Page";
+                        }
                         break;
 
                     default:

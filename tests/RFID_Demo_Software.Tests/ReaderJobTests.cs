@@ -207,6 +207,15 @@ namespace RFID_Demo_Software.Tests
                     Assert.Equal(new[] { "00", "00", "07", "78", "56", "34" }, Data(form));
                     Assert.Equal("Success", Text(form, "Success_textBox"));
                 });
+            using (new Reader(replies: "1s/^010B0000../010B0000FF/"))
+                WithForm(form =>
+                {
+                    Get<ComboBox>(form, "COMPorts").SelectedItem = Reader.Port;
+                    Tab(form, "tabPage2");
+                    Click(form, "Power_On_button");
+                    Assert.Equal("CRC Failed", Text(form, "Pass_Fail_textBox"));
+                    Assert.Equal("Fail", Text(form, "Success_textBox"));
+                }, false);
         }
 
         [Fact]
