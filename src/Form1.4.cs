@@ -522,6 +522,8 @@ namespace RFID_Demo_Software
                 SendOut_temp = SendOut.ToString();
                 txsend_textBox.Text = SendOut_temp.ToString();
                 ss = COM_Transceive(SendOut_temp);
+                // An empty reply means the read timed out or the port failed.
+                if (ss == "") throw new TimeoutException();
 
                 // These are reply bytes 4 to 12, at offsets 8 to 24, so the reply must hold at
                 // least 26 hex characters. Non-hex text throws FormatException, which the handler
@@ -825,6 +827,8 @@ namespace RFID_Demo_Software
                 SendOut_temp = SendOut.ToString();
                 txsend_textBox.Text = SendOut_temp.ToString();
                 ss = COM_Transceive(SendOut_temp);
+                // An empty reply means the read timed out or the port failed.
+                if (ss == "") throw new TimeoutException();
 
                 // These are reply bytes 4 to 12, at offsets 8 to 24. The reply must hold at least
                 // 26 hex characters, and non-hex text throws FormatException.

@@ -74,6 +74,8 @@ namespace RFID_Demo_Software
                         // The nine bytes at character offsets 8, 10 … 24 are parsed below, so rx
                         // must be at least 26 characters long.
                         rx = COM_Transceive(txsend_textBox.Text);
+                        // An empty reply means the read timed out or the port failed.
+                        if (rx == "") throw new TimeoutException();
 
                         rx2b1[0] = byte.Parse(rx.Substring(8, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                         rx2b1[1] = byte.Parse(rx.Substring(10, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -236,6 +238,8 @@ namespace RFID_Demo_Software
                     
                     txsend_textBox.Text = tx.ToString();
                     string rx = COM_Transceive(tx);
+                    // An empty reply means the read timed out or the port failed.
+                    if (rx == "") throw new TimeoutException();
 
                     // Nine bytes from offsets 8 to 25 go into the CRC check together.
                     reading[0] = byte.Parse(rx.Substring(8, 2).ToString(), System.Globalization.NumberStyles.HexNumber);

@@ -331,6 +331,12 @@ namespace RFID_Demo_Software.Tests
                     Click(form, "BatteryCheck_button");
                     Assert.Equal("No Bat Info", Text(form, "Battery_Level_textBox"));
                     Assert.Equal("Fail", Text(form, "Success_textBox"));
+                    Tab(form, "tabPage2");
+                    foreach (string button in new[] { "Power_Off_button", "Configure_Push_button", "MSP_Access_Demo_button" })
+                    {
+                        Assert.StartsWith("Serial Communication Error | ", Assert.Single(Dismissing(form, () => Click(form, button))));
+                        Assert.Equal("Communication Error", Text(form, "Success_textBox"));
+                    }
                 }, false);
         }
 
