@@ -666,11 +666,11 @@ namespace RFID_Demo_Software
                 StreamWriter sw2 = File.AppendText("Temperature.csv");
                 try
                 {
-                    // Takes the entries in pairs, higher index first, giving 60 values. For
-                    // MemArray[0] = "34" and MemArray[1] = "F2" it writes "FFFFFFF234,". A first
-                    // character other than F gives a "000000" prefix instead. All 120 slots are
-                    // read, so this step relies on all 24 pages having filled MemArray.
-                    for (i = 1; i <= 119; i = i + 2)
+                    // Takes the entries in pairs, higher index first, giving 60 values when all
+                    // 24 pages passed. For MemArray[0] = "34" and MemArray[1] = "F2" it writes
+                    // "FFFFFFF234,". A first character other than F gives a "000000" prefix
+                    // instead. Only the m slots filled by pages that passed their CRC are read.
+                    for (i = 1; i < m; i = i + 2)
                     {
                         // data can be 000 or FFF
                         if (MemArray[i].ToString().StartsWith("F"))

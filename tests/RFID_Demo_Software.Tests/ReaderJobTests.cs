@@ -262,6 +262,14 @@ namespace RFID_Demo_Software.Tests
                     Assert.Equal("0000004455", values[0]);
                     Assert.Equal("FFFFFFF4F5", values[20]);
                 });
+            using (new Reader(replies: "1s/^010B0000../010B0000FF/"))
+                WithForm(form =>
+                {
+                    Get<ComboBox>(form, "COMPorts").SelectedItem = Reader.Port;
+                    Click(form, "read_whole_trp_button");
+                    Assert.Equal(23 * 5 + 1, File.ReadAllText("TestFile.csv").Split(',').Length);
+                    Assert.Equal(57 + 1, File.ReadAllText("Temperature.csv").Split(',').Length);
+                }, false);
         }
 
         [Fact]
