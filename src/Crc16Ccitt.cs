@@ -1,5 +1,3 @@
-using System;
-
 namespace RFID_Demo_Software
 {
     public enum InitialCrcValue

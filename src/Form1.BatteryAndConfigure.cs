@@ -1,10 +1,7 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using System.Threading;
 using System.IO;
 using System.IO.Ports;
 
@@ -22,9 +19,7 @@ namespace RFID_Demo_Software
         private void BatteryCheck_button_Click_1(object sender, EventArgs e) 
         {
             string SendOut_temp;
-            TypeConverter conv = new TypeConverter();
             StringBuilder SendOut = new StringBuilder();
-            StringConverter str_conv = new StringConverter();
 
             readpage_textbox.Clear();
             // The port may still be open from an earlier click. PortName and ReadBufferSize cannot
@@ -46,18 +41,11 @@ namespace RFID_Demo_Software
             Byte length, FrameID, Wordptr, WordCnt, flags, buffer, group = 0;
             byte BCC;
 
-            byte[] CRC2, CRCTX, CRCApion, CRCRX, CRCData;
-            byte[] Page12 = new byte[6];
+            byte[] CRCTX, CRCApion;
             CRCTX = new byte[7];
-            CRC2 = new byte[2];
-            byte[] CRC = new byte[2];
-            byte[] Response = new byte[MAX_COM_PORTS];
             CRCApion = new byte[2];
-            CRCRX = new byte[9];
-            CRCData = new byte[7];
 
 
-            Crc16Ccitt crc = new Crc16Ccitt(InitialCrcValue.NonZero2);
             Int16 i = 0;
             string ss = null;
 
@@ -80,7 +68,6 @@ namespace RFID_Demo_Software
                 flags = 0x00;
                 buffer = 0x00;
                 group = 0x0A;
-                MSPAccess_textBox.Text.PadLeft(MSPAccess_textBox.MaxLength, '0');
                 Wordptr = 0x4C;
                 // Length counts the bytes between itself and the BCC: command, WordCnt, flags,
                 // Wordptr, buffer and group, which makes 6.
@@ -255,9 +242,6 @@ namespace RFID_Demo_Software
         private void Battery_Charge_button_Click_1(object sender, EventArgs e)
         {
 
-            TypeConverter conv = new TypeConverter();
-            StringBuilder SendOut = new StringBuilder();
-            StringConverter str_conv = new StringConverter();
             readpage_textbox.Clear();
             serialPort1.Close();
 
@@ -270,18 +254,9 @@ namespace RFID_Demo_Software
             else
                 serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
-            Crc16Ccitt crc = new Crc16Ccitt(InitialCrcValue.NonZero2);
             string ss = null;
             string SendOut_temp;
             byte[] CRCApion;
-            byte[] Page12 = new byte[6];
-            byte[] CRC2 = new byte[2];
-            byte[] CRC_RX = new byte[2];
-            byte[] CRCTX = new byte[7];
-
-            byte[] CRCData = new byte[MAX_COM_PORTS];
-            byte[] Response = new byte[9];
-            byte[] CRC = new byte[2];
 
             // Limits later typing in the box to 12 characters. Text already in the box is not
             // shortened.
@@ -371,24 +346,18 @@ namespace RFID_Demo_Software
         {
 
             string SendOut_temp;
-            TypeConverter conv = new TypeConverter();
             StringBuilder SendOut = new StringBuilder();
-            StringConverter str_conv = new StringConverter();
             readpage_textbox.Clear();
             serialPort1.Close();
 
             Byte length = 0, length1 = 0, FrameID, Wordptr, WordCnt, flags, buffer, group = 0;
             byte BCC;
-            byte[] CRC2, CRCTX, CRCApion, CRCRX, CRCData;
+            byte[] CRC2, CRCTX, CRCApion;
             byte[] Page9 = new byte[5];
             byte[] Page9flip = new byte[6];
             byte[] Page10 = new byte[9];
-            byte[] CRC_RX = new byte[2];
             CRC2 = new byte[2];
-            byte[] CRC = new byte[2];
             CRCApion = new byte[2];
-            CRCRX = new byte[5];
-            CRCData = new byte[MAX_COM_PORTS];
             CRCTX = new byte[14];
 
 
@@ -422,7 +391,6 @@ namespace RFID_Demo_Software
                 flags = 0x00;
                 buffer = 0x0F;
                 group = 0x0A;
-                Configure_Push_testBox.Text.PadLeft(Configure_Push_testBox.MaxLength, '0');
 
 
                 Battery_Charge_button.Text = "Battery Charge";
@@ -652,9 +620,7 @@ namespace RFID_Demo_Software
         private void MSP_Access_Demo_button_Click(object sender, EventArgs e)
         {
             string SendOut_temp;
-            TypeConverter conv = new TypeConverter();
             StringBuilder SendOut = new StringBuilder();
-            StringConverter str_conv = new StringConverter();
 
             readpage_textbox.Clear();
             serialPort1.Close();
@@ -674,14 +640,12 @@ namespace RFID_Demo_Software
 
             Byte length = 0, length1 = 0, FrameID, Wordptr, WordCnt, flags, buffer, group = 0;
             byte BCC;
-            byte[] CRC2, CRCTX, CRCApion, CRCData;
+            byte[] CRC2, CRCTX, CRCApion;
             byte[] Page11 = new byte[6];
             byte[] Page11_flip = new byte[7];
             byte[] Page12 = new byte[9];
             CRC2 = new byte[2];
-            byte[] CRC = new byte[2];
             CRCApion = new byte[2];
-            CRCData = new byte[MAX_COM_PORTS];
             CRCTX = new byte[15];
             // Limits later typing in the box to 12 characters. Text already in the box is not
             // shortened.

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -20,27 +19,19 @@ namespace RFID_Demo_Software
             string read_text = null;
             string strToSend;
 
-            TypeConverter ByteToText = new TypeConverter();
-
             StringBuilder transmit_text = new StringBuilder();
-
-            StringConverter strConvert_CRC_bits = new StringConverter();
 
             byte Q = 0;
             byte SEL_BYTE1, BLOCK_NR, COMMAND, CONTROL_BYTE2, CONTROL_BYTE3, CONTROL_BYTE4;
             byte LOCK_UNLOCK = 0;
-            byte[] data_nr_mask;
             byte[] array;
             byte[] blockArray = new byte[1];
             byte[] CRC = new byte[2];
-            data_nr_mask = new byte[2];
             array = new byte[10];
 
             Crc16Ccitt crc = new Crc16Ccitt(InitialCrcValue.NonZero2);
 
             String bcc_result_text = null;    
-            byte[] BlockBuffer = new byte[MAX_COM_PORTS];
-            byte[] page_buffer = new byte[9];
             byte[] BCC_answer = new byte[2];
          
             //clear RAM fields
@@ -588,11 +579,7 @@ namespace RFID_Demo_Software
             string read_text = null;
             string strToSend;
 
-            TypeConverter ByteToText = new TypeConverter();
-
             StringBuilder transmit_text = new StringBuilder();
-
-            StringConverter strConvert_CRC_bits = new StringConverter();
 
             byte SEL_BYTE1, BLOCK_NR, COMMAND, CONTROL_BYTE2, CONTROL_BYTE3, CONTROL_BYTE4, Block8_BYTE;
             byte LOCK_UNLOCK = 00;
@@ -600,7 +587,6 @@ namespace RFID_Demo_Software
             byte[] CRC = new byte[2];
 
             String bcc_result_text = null;
-            byte[] BlockBuffer = new byte[MAX_COM_PORTS];
             byte[] page_buffer = new byte[7];
             byte[] BCC_answer = new byte[2];
             byte[] buffer = new byte[15];
@@ -646,7 +632,6 @@ namespace RFID_Demo_Software
                 CONTROL_BYTE3 = 0x0F;
                 CONTROL_BYTE4 = 0x0A;
 
-                MSPAccess_textBox.Text.PadLeft(MSPAccess_textBox.MaxLength, '0');
                 Block8_BYTE = 0x7D;
 
                 // These values overwrite the ones set above, so 0x0E and 0x48 are what is sent.

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO.Ports;
@@ -15,10 +14,6 @@ namespace RFID_Demo_Software
         // ************************** Power On callback ***********************************************
         private void power_on_function()
         {
-            TypeConverter converter1 = new TypeConverter();
-            StringBuilder Rece = new StringBuilder();
-            StringConverter strcon;
-
             readpage_textbox.Clear();
 
             // COM config settings
@@ -35,13 +30,8 @@ namespace RFID_Demo_Software
 
             Crc16Ccitt crcSpecialInit = new Crc16Ccitt(InitialCrcValue.NonZero2);
             String rx = null;
-            byte[] reading1     = new byte[7];
 
-            byte[] txb1 = new byte[6];
-            byte[] rxb1 = new byte[2];
-            byte[] rxb2 = new byte[2];
             byte[] rx2b1 = new byte[9];
-            byte[] msf = new byte[MAX_COM_PORTS];
             byte[] crc2 = new byte[2];
 
             MSPAccess_textBox.MaxLength = 12;    // set maximum to 12
@@ -177,14 +167,10 @@ namespace RFID_Demo_Software
         private void power_off_function()
         {
             byte[] reading = new byte[9];
-            byte[] bytearr = new byte[MAX_COM_PORTS];
             byte[] crc = new byte[2];
             string tx = "0";
 
             Crc16Ccitt crcSpecialInit = new Crc16Ccitt(InitialCrcValue.NonZero2);
-            TypeConverter converter1 = new TypeConverter();
-            StringBuilder Rece = new StringBuilder();
-            StringConverter strcon;
 
 
             readpage_textbox.Clear();
@@ -350,9 +336,7 @@ namespace RFID_Demo_Software
         //********************** READ WHOLE MEMORY ********************
         private void read_whole_trp_button_Click(object sender, EventArgs e)
         {
-            TypeConverter converter1 = new TypeConverter();
             StringBuilder Rece = new StringBuilder();
-            StringConverter strcon;
 
             readpage_textbox.Clear();
             txsend_textBox.Clear();
@@ -377,7 +361,6 @@ namespace RFID_Demo_Software
 
             byte[] txb1 = new byte[2];
             byte[] txb2 = new byte[1];
-            byte[] rxb = new byte[2];
             byte[] rxb1 = new byte[8];
             int m = 0;
 
@@ -712,9 +695,7 @@ namespace RFID_Demo_Software
         //********************** PE BUTTON ********************
         private void PE_Button_Click(object sender, EventArgs e)
         {
-            TypeConverter converter1 = new TypeConverter();
             StringBuilder Rece = new StringBuilder();
-            StringConverter strcon;
 
             readpage_textbox.Clear();
             txsend_textBox.Clear();
@@ -728,17 +709,9 @@ namespace RFID_Demo_Software
             serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
             string tx;
-            Crc16Ccitt crcSpecialInit = new Crc16Ccitt(InitialCrcValue.NonZero2);
 
-            byte[] txb1 = new byte[2];
-            byte[] txb2 = new byte[1];
-            byte[] rxb = new byte[2];
-            byte[] rxb1 = new byte[8];
             byte[] rx2b1 = new byte[20];
             int m = 0;
-            byte[] rx2ba1 = new byte[MAX_COM_PORTS];
-            byte[] reply = new byte[9];
-            byte[] crc = new byte[2];
 
             Battery_Charge_button.Text = "Battery Charge";
 

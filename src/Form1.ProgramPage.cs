@@ -1,7 +1,5 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
@@ -19,9 +17,7 @@ namespace RFID_Demo_Software
         private void programpage_button_Click_1(object sender, EventArgs e)
         {
             string computedByteString;
-            var converter = new TypeConverter();
             var sb = new StringBuilder();
-            var sc = new StringConverter();
             // Earlier reply values are cleared first, so a failed exchange does not leave old data
             // on screen.
             U_Dat1_textBox.Text = "";
@@ -56,17 +52,14 @@ namespace RFID_Demo_Software
                 byte payloadLen, page, addedBytes, privateLowBytes;
                 Byte wirebyte = 0;
                 Byte crcL, crcUL, crcLL;
-                Byte[] crc_page5a, crc_page2a, crc_page2b, crc_page8;
+                Byte[] crc_page5a, crc_page2a, crc_page2b;
                 // wbyte holds up to five data bytes. wbyte[0] is always the leftmost pair of typed
                 // hex digits.
                 var wbyte = new byte[5];
-                crc_page8 = new byte[2];
                 var reverseBytes = new byte[2];
                 crc_page5a = new byte[2];
                 crc_page2a = new byte[5];
                 crc_page2b = new byte[6];
-                var generatedBytes = new byte[MAX_COM_PORTS];
-                var flippedBytes = new byte[9];
                 // Bytes is sized for the largest frame, the 14-byte five-data-byte write. Shorter
                 // frames leave the tail at zero and pass a smaller count to BCC_calc. It is
                 // allocated per click, so no bytes carry over from an earlier frame.
@@ -99,8 +92,6 @@ namespace RFID_Demo_Software
                     // CRC and are included in the block check.
                     crcL = 0x0F;
                     crcUL = 0x0A;
-                    var progrPageMaximum = programpage_textbox.MaxLength;
-                    programpage_textbox.Text.PadLeft(programpage_textbox.MaxLength, '0');
                     Battery_Charge_button.Text = "Battery Charge";
 
                     // The selected page is carried in wirebyte as page * 4 + 1. For example, page

@@ -1,11 +1,7 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using System.Threading;
-using System.Timers;
 using System.IO;
 using System.IO.Ports;
 
@@ -47,7 +43,6 @@ namespace RFID_Demo_Software
             this.MSPAccess_Selective_textBox.Text = "00";
             this.lockpage_comboBox.SelectedItem = "8";
             this.Choose_LED_comboBox.SelectedItem = "green";
-            TypeConverter converter = new TypeConverter();
 
         }
 
@@ -180,8 +175,6 @@ namespace RFID_Demo_Software
 
 
             string rdresponse = null;
-            byte[] readresponsebyte = new byte[MAX_COM_PORTS];
-            byte[] tempString = new byte[9];
             byte[] CRC_Result = new byte[2];     //to store crc check results       
 
 
