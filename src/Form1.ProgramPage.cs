@@ -49,14 +49,14 @@ namespace RFID_Demo_Software
                 var passedNumBytes = 0;
                 var k = 0;
                 string recBytesStr = null;
-                byte payloadLen, page, addedBytes, privateLowBytes;
-                Byte wirebyte = 0;
-                Byte crcL, crcUL, crcLL;
+                byte SOF, IC, DLEN, LEN;
+                Byte PTR = 0;
+                Byte param1, MSP, BCC;
                 Byte[] crc_page5a, crc_page2a, crc_page2b;
                 // wbyte holds up to five data bytes. wbyte[0] is always the leftmost pair of typed
                 // hex digits.
                 var wbyte = new byte[5];
-                var reverseBytes = new byte[2];
+                var CRC = new byte[2];
                 crc_page5a = new byte[2];
                 crc_page2a = new byte[5];
                 crc_page2b = new byte[6];
@@ -80,37 +80,37 @@ namespace RFID_Demo_Software
                     // These settings are applied to the port that is already open.
                     serialPort1.StopBits = StopBits.One;
                     serialPort1.Parity = Parity.None;
-                    // payloadLen is sent as the first byte of the request string but kept out of
+                    // SOF is sent as the first byte of the request string but kept out of
                     // Bytes, so the block check does not cover it.
-                    payloadLen = 0x01;
-                    privateLowBytes = 0x00;
-                    // page has the same value for every selection. The chosen page travels in
-                    // wirebyte, not here.
-                    page = 0x32;
-                    addedBytes = 0x00;
+                    SOF = 0x01;
+                    LEN = 0x00;
+                    // IC has the same value for every selection. The chosen page travels in
+                    // PTR, not here.
+                    IC = 0x32;
+                    DLEN = 0x00;
                     // These are fixed trailer bytes, the same for every page. They sit after the
                     // CRC and are included in the block check.
-                    crcL = 0x0F;
-                    crcUL = 0x0A;
+                    param1 = 0x0F;
+                    MSP = 0x0A;
                     Battery_Charge_button.Text = "Battery Charge";
 
-                    // The selected page is carried in wirebyte as page * 4 + 1. For example, page
+                    // The selected page is carried in PTR as page * 4 + 1. For example, page
                     // 9 gives 37 = 0x25 and page 40 gives 161 = 0xA1. Page 3 uses 3 * 4 = 0x0C
                     // without the +1. Keep this pattern when adding a page.
                     switch (programpage_comboBox.SelectedItem.ToString())
                     {
                         case "1":
-                            wirebyte = 0x05;
-                            // privateLowBytes counts the frame bytes that follow it in Bytes, up
-                            // to and including crcUL. A one-byte write has frame length i = 10, so
+                            PTR = 0x05;
+                            // LEN counts the frame bytes that follow it in Bytes, up
+                            // to and including MSP. A one-byte write has frame length i = 10, so
                             // the count is 10 - 1 = 9. The four-byte and five-byte cases use 0x0C
                             // (13 - 1) and 0x0D (14 - 1) for the same reason.
-                            privateLowBytes = 0x09;
-                            // addedBytes is the bit length of the CRC-covered block plus its CRC.
-                            // Here wirebyte, one data byte and two CRC bytes make 4 bytes, and 4 *
+                            LEN = 0x09;
+                            // DLEN is the bit length of the CRC-covered block plus its CRC.
+                            // Here PTR, one data byte and two CRC bytes make 4 bytes, and 4 *
                             // 8 = 32 = 0x20. Four data bytes give 7 * 8 = 56 = 0x38, and five give
                             // 8 * 8 = 64 = 0x40.
-                            addedBytes = 0x20;
+                            DLEN = 0x20;
                             // Short input is padded with leading zeros and written back, so the
                             // box shows what is sent; for example, "A" becomes "0A". Longer text
                             // is not shortened. Non-hex characters make Byte.Parse throw
@@ -130,9 +130,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "2":
-                            wirebyte = 0x09;
-                            privateLowBytes = 0x09;
-                            addedBytes = 0x20;
+                            PTR = 0x09;
+                            LEN = 0x09;
+                            DLEN = 0x20;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(2, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.ToString(), System.Globalization.NumberStyles.HexNumber);
                             passedNumBytes = 1;
@@ -145,9 +145,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "3":
-                            wirebyte = 0x0C;
-                            privateLowBytes = 0x0C;
-                            addedBytes = 0x38;
+                            PTR = 0x0C;
+                            LEN = 0x0C;
+                            DLEN = 0x38;
                             // The text is padded to 8 hex characters. For example, "1234" becomes
                             // "00001234" and parses to 00,00,12,34, with wbyte[0] holding the
                             // leftmost pair. Longer text is not cut, and only its first 8
@@ -167,9 +167,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "8":
-                            wirebyte = 0x21;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x21;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             // The text is padded to 10 hex characters. For example, "ABC" becomes
                             // "0000000ABC", giving wbyte 00,00,00,0A,BC. If more is typed, only
                             // the first 10 characters are parsed.
@@ -191,9 +191,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "9":
-                            wirebyte = 0x25;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x25;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -210,9 +210,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "10":
-                            wirebyte = 0x29;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x29;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -229,9 +229,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "11":
-                            wirebyte = 0x2D;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x2D;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -248,9 +248,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "12":
-                            wirebyte = 0x31;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x31;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -267,9 +267,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "13":
-                            wirebyte = 0x35;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x35;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -286,9 +286,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "14":
-                            wirebyte = 0x39;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x39;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -305,9 +305,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "15":
-                            wirebyte = 0x3D;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0x3D;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -324,9 +324,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "40":
-                            wirebyte = 0xA1;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xA1;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -343,9 +343,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "41":
-                            wirebyte = 0xA5;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xA5;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -362,9 +362,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "42":
-                            wirebyte = 0xA9;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xA9;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -381,9 +381,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "43":
-                            wirebyte = 0xAD;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xAD;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -400,9 +400,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "44":
-                            wirebyte = 0xB1;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xB1;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -419,9 +419,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "45":
-                            wirebyte = 0xB5;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xB5;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -438,9 +438,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "46":
-                            wirebyte = 0xB9;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xB9;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -457,9 +457,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "47":
-                            wirebyte = 0xBD;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xBD;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -476,9 +476,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "48":
-                            wirebyte = 0xC1;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xC1;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -495,9 +495,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "49":
-                            wirebyte = 0xC5;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xC5;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -514,9 +514,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "50":
-                            wirebyte = 0xC9;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xC9;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -533,9 +533,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "51":
-                            wirebyte = 0xCD;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xCD;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -552,9 +552,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "52":
-                            wirebyte = 0xD1;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xD1;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -571,9 +571,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "53":
-                            wirebyte = 0xD5;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xD5;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -590,9 +590,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "54":
-                            wirebyte = 0xD9;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xD9;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -609,9 +609,9 @@ namespace RFID_Demo_Software
                             break;
 
                         case "55":
-                            wirebyte = 0xDD;
-                            privateLowBytes = 0x0D;
-                            addedBytes = 0x40;
+                            PTR = 0xDD;
+                            LEN = 0x0D;
+                            DLEN = 0x40;
                             programpage_textbox.Text = programpage_textbox.Text.ToString().PadLeft(10, '0');
                             wbyte[0] = Byte.Parse(programpage_textbox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
                             wbyte[1] = Byte.Parse(programpage_textbox.Text.Substring(2, 2).ToString(), System.Globalization.NumberStyles.HexNumber);
@@ -630,22 +630,22 @@ namespace RFID_Demo_Software
                     }
                     // passedNumBytes picks the frame layout. A combo item with no case leaves it
                     // at 0, so no branch runs and i stays 0. Only the header, the two zero bytes
-                    // of reverseBytes and the fixed trailer then reach the string below.
+                    // of CRC and the fixed trailer then reach the string below.
                     if (passedNumBytes == 1)
                     {
-                        crc_page5a[0] = wirebyte;
+                        crc_page5a[0] = PTR;
                         crc_page5a[1] = wbyte[0];
-                        reverseBytes = byteflip(crc.ComputeChecksumBytes(byteflip(crc_page5a)));
-                        Bytes[0] = privateLowBytes;
+                        CRC = byteflip(crc.ComputeChecksumBytes(byteflip(crc_page5a)));
+                        Bytes[0] = LEN;
                         Bytes[1] = command;
-                        Bytes[2] = page;
-                        Bytes[3] = addedBytes;
-                        Bytes[4] = wirebyte;
+                        Bytes[2] = IC;
+                        Bytes[3] = DLEN;
+                        Bytes[4] = PTR;
                         Bytes[5] = wbyte[0];
-                        Bytes[6] = reverseBytes[0];
-                        Bytes[7] = reverseBytes[1];
-                        Bytes[8] = crcL;
-                        Bytes[9] = crcUL;
+                        Bytes[6] = CRC[0];
+                        Bytes[7] = CRC[1];
+                        Bytes[8] = param1;
+                        Bytes[9] = MSP;
                         // A one-byte write makes a 10-byte frame: a header of 5, then 1 data byte,
                         // 2 CRC bytes and 2 trailer bytes.
                         i = 0x0A;
@@ -654,46 +654,46 @@ namespace RFID_Demo_Software
                     {
                         // This uses the same layout as the one-byte frame but with four data
                         // bytes, highest index first.
-                        crc_page2a[0] = wirebyte;
+                        crc_page2a[0] = PTR;
                         crc_page2a[1] = wbyte[3];
                         crc_page2a[2] = wbyte[2];
                         crc_page2a[3] = wbyte[1];
                         crc_page2a[4] = wbyte[0];
-                        reverseBytes = byteflip(crc.ComputeChecksumBytes(byteflip(crc_page2a)));
-                        Bytes[0] = privateLowBytes;
+                        CRC = byteflip(crc.ComputeChecksumBytes(byteflip(crc_page2a)));
+                        Bytes[0] = LEN;
                         Bytes[1] = command;
-                        Bytes[2] = page;
-                        Bytes[3] = addedBytes;
-                        Bytes[4] = wirebyte;
+                        Bytes[2] = IC;
+                        Bytes[3] = DLEN;
+                        Bytes[4] = PTR;
                         Bytes[5] = wbyte[3];
                         Bytes[6] = wbyte[2];
                         Bytes[7] = wbyte[1];
                         Bytes[8] = wbyte[0];
-                        Bytes[9] = reverseBytes[0];
-                        Bytes[10] = reverseBytes[1];
-                        Bytes[11] = crcL;
-                        Bytes[12] = crcUL;
+                        Bytes[9] = CRC[0];
+                        Bytes[10] = CRC[1];
+                        Bytes[11] = param1;
+                        Bytes[12] = MSP;
                         i = 0x0D; //13
                     }
                     else if (passedNumBytes == 5)
                     {
-                        // The CRC covers only wirebyte and the data bytes, in the order they take
-                        // in the frame. privateLowBytes, command, page and addedBytes are outside
+                        // The CRC covers only PTR and the data bytes, in the order they take
+                        // in the frame. LEN, command, IC and DLEN are outside
                         // it. The CRC is computed on the byteflip of this array, and its result
                         // goes through byteflip again before two bytes of it are placed in the
                         // frame.
-                        crc_page2b[0] = wirebyte;
+                        crc_page2b[0] = PTR;
                         crc_page2b[1] = wbyte[4];
                         crc_page2b[2] = wbyte[3];
                         crc_page2b[3] = wbyte[2];
                         crc_page2b[4] = wbyte[1];
                         crc_page2b[5] = wbyte[0];
-                        reverseBytes = byteflip(crc.ComputeChecksumBytes(byteflip(crc_page2b)));
-                        Bytes[0] = privateLowBytes;
+                        CRC = byteflip(crc.ComputeChecksumBytes(byteflip(crc_page2b)));
+                        Bytes[0] = LEN;
                         Bytes[1] = command;
-                        Bytes[2] = page;
-                        Bytes[3] = addedBytes;
-                        Bytes[4] = wirebyte;
+                        Bytes[2] = IC;
+                        Bytes[3] = DLEN;
+                        Bytes[4] = PTR;
                         // Data goes out in the reverse of the typed order. For the text
                         // "1122334455", wbyte holds 11,22,33,44,55 and the frame carries 55 44 33
                         // 22 11. The CRC input above and the hex string below use the same
@@ -703,31 +703,31 @@ namespace RFID_Demo_Software
                         Bytes[7] = wbyte[2];
                         Bytes[8] = wbyte[1];
                         Bytes[9] = wbyte[0];
-                        Bytes[10] = reverseBytes[0];
-                        Bytes[11] = reverseBytes[1];
-                        Bytes[12] = crcL;
-                        Bytes[13] = crcUL;
+                        Bytes[10] = CRC[0];
+                        Bytes[11] = CRC[1];
+                        Bytes[12] = param1;
+                        Bytes[13] = MSP;
                         i = 0x0E; //14
                     }
 
 
                     // i is the number of leading Bytes entries that make up the frame (10, 13 or
-                    // 14), so the block check runs from privateLowBytes through crcUL. payloadLen
+                    // 14), so the block check runs from LEN through MSP. SOF
                     // is sent first but is not in Bytes, so it is outside this check, and the
                     // check byte itself is appended last.
-                    crcLL = BCC_calc(Bytes, i);
+                    BCC = BCC_calc(Bytes, i);
 
                     // This string must list the same bytes in the same order as Bytes[0..i-1],
-                    // with payloadLen in front and crcLL at the end. Otherwise the block check
+                    // with SOF in front and BCC at the end. Otherwise the block check
                     // that is sent no longer matches the bytes that are sent. A five-byte write
                     // gives 1 + 14 + 1 = 16 bytes, i.e. 32 hex characters; a one-byte write gives
                     // 12 bytes, i.e. 24 characters.
-                    sb.Append(payloadLen.ToString("X2"));
-                    sb.Append(privateLowBytes.ToString("X2"));
+                    sb.Append(SOF.ToString("X2"));
+                    sb.Append(LEN.ToString("X2"));
                     sb.Append(command.ToString("X2"));
-                    sb.Append(page.ToString("X2"));
-                    sb.Append(addedBytes.ToString("X2"));
-                    sb.Append(wirebyte.ToString("X2"));
+                    sb.Append(IC.ToString("X2"));
+                    sb.Append(DLEN.ToString("X2"));
+                    sb.Append(PTR.ToString("X2"));
 
                     k = passedNumBytes;
                     while (k > 0)
@@ -735,11 +735,11 @@ namespace RFID_Demo_Software
                         k--;
                         sb.Append(wbyte[k].ToString("X2"));
                     };
-                    sb.Append(reverseBytes[0].ToString("X2"));
-                    sb.Append(reverseBytes[1].ToString("X2"));
-                    sb.Append(crcL.ToString("X2"));
-                    sb.Append(crcUL.ToString("X2"));
-                    sb.Append(crcLL.ToString("X2"));
+                    sb.Append(CRC[0].ToString("X2"));
+                    sb.Append(CRC[1].ToString("X2"));
+                    sb.Append(param1.ToString("X2"));
+                    sb.Append(MSP.ToString("X2"));
+                    sb.Append(BCC.ToString("X2"));
 
                     computedByteString = sb.ToString();
                     // The request is shown before it is sent, so it stays visible even if the
