@@ -12,8 +12,8 @@ namespace RFID_Demo_Software
     {
         #region Battery Check
         /// <summary>
-        /// Reads the battery level. The frame is FrameID, length, command, WordCnt, flags, Wordptr,
-        /// buffer and group, then a BCC. Only the first six reply bytes are shown, and the first of
+        /// Reads the battery level. The frame is FrameID, length, command, IC, DLEN, Wordptr,
+        /// param1 and MSP, then a BCC. Only the first six reply bytes are shown, and the first of
         /// them is taken as the level.
         /// </summary>
         private void BatteryCheck_button_Click_1(object sender, EventArgs e) 
@@ -38,12 +38,12 @@ namespace RFID_Demo_Software
             else
                 serialPort1.PortName = COMPorts.SelectedItem.ToString();
 
-            Byte length, FrameID, Wordptr, WordCnt, flags, buffer, group = 0;
+            Byte length, FrameID, Wordptr, IC, DLEN, param1, MSP = 0;
             byte BCC;
 
-            byte[] CRCTX, CRCApion;
+            byte[] CRCTX, CRC_Result;
             CRCTX = new byte[7];
-            CRCApion = new byte[2];
+            CRC_Result = new byte[2];
 
 
             Int16 i = 0;
@@ -64,35 +64,35 @@ namespace RFID_Demo_Software
 
                 FrameID = 0x01;
                 length = 0x00;
-                WordCnt = 0x32;
-                flags = 0x00;
-                buffer = 0x00;
-                group = 0x0A;
+                IC = 0x32;
+                DLEN = 0x00;
+                param1 = 0x00;
+                MSP = 0x0A;
                 Wordptr = 0x4C;
-                // Length counts the bytes between itself and the BCC: command, WordCnt, flags,
-                // Wordptr, buffer and group, which makes 6.
+                // Length counts the bytes between itself and the BCC: command, IC, DLEN,
+                // Wordptr, param1 and MSP, which makes 6.
                 length = 0x06;
-                flags = 0x08;
+                DLEN = 0x08;
 
 
                 SendOut.Append(FrameID.ToString("X2"));
                 SendOut.Append(length.ToString("X2"));
                 SendOut.Append(command.ToString("X2"));
-                SendOut.Append(WordCnt.ToString("X2"));
-                SendOut.Append(flags.ToString("X2"));
+                SendOut.Append(IC.ToString("X2"));
+                SendOut.Append(DLEN.ToString("X2"));
                 SendOut.Append(Wordptr.ToString("X2"));
-                SendOut.Append(buffer.ToString("X2"));
-                SendOut.Append(group.ToString("X2"));
+                SendOut.Append(param1.ToString("X2"));
+                SendOut.Append(MSP.ToString("X2"));
 
                 // CRCTX repeats the frame in send order without FrameID, so the BCC never covers
                 // the frame ID. Its order must match the Append calls above.
                 CRCTX[0] = length;
                 CRCTX[1] = command;
-                CRCTX[2] = WordCnt;
-                CRCTX[3] = flags;
+                CRCTX[2] = IC;
+                CRCTX[3] = DLEN;
                 CRCTX[4] = Wordptr;
-                CRCTX[5] = buffer;
-                CRCTX[6] = group;
+                CRCTX[5] = param1;
+                CRCTX[6] = MSP;
 
                 // The count BCC_calc reads is always length + 1, here 6 + 1 = 7, because the
                 // length byte itself is included.
@@ -105,7 +105,7 @@ namespace RFID_Demo_Software
                 txsend_textBox.Text = SendOut_temp;
 
                 ss =  COM_Transceive(SendOut_temp);
-                CRCApion = CRC_Check(ss);
+                CRC_Result = CRC_Check(ss);
 
 
                 U_Dat1_textBox.Visible = true;
@@ -128,7 +128,7 @@ namespace RFID_Demo_Software
 
                 // Both returned bytes being zero is the only result treated as a matching
                 // checksum.
-                if (CRCApion[0] == 0 & CRCApion[1] == 0)
+                if (CRC_Result[0] == 0 & CRC_Result[1] == 0)
                 {
                     Success_textBox.Text = "Success";
                     Success_textBox.BackColor = Success_textBox.BackColor = Color.Lime;
@@ -256,7 +256,7 @@ namespace RFID_Demo_Software
 
             string ss = null;
             string SendOut_temp;
-            byte[] CRCApion;
+            byte[] CRC_Result;
 
             // Limits later typing in the box to 12 characters. Text already in the box is not
             // shortened.
@@ -280,9 +280,9 @@ namespace RFID_Demo_Software
 
                 txsend_textBox.Text = SendOut_temp;
                 ss = COM_Transceive(SendOut_temp);
-                CRCApion = CRC_Check(ss);
+                CRC_Result = CRC_Check(ss);
 
-                if (CRCApion[0] == 0 & CRCApion[1] == 0)
+                if (CRC_Result[0] == 0 & CRC_Result[1] == 0)
                 {
                     Battery_Charge_button.Text = "Charging";
                     Pass_Fail_textBox.Text = "CRC Correct";
@@ -350,14 +350,14 @@ namespace RFID_Demo_Software
             readpage_textbox.Clear();
             serialPort1.Close();
 
-            Byte length = 0, length1 = 0, FrameID, Wordptr, WordCnt, flags, buffer, group = 0;
+            Byte length = 0, length1 = 0, FrameID, Wordptr, IC, DLEN, param1, MSP = 0;
             byte BCC;
-            byte[] CRC2, CRCTX, CRCApion;
+            byte[] CRC2, CRCTX, CRC_Result;
             byte[] Page9 = new byte[5];
             byte[] Page9flip = new byte[6];
             byte[] Page10 = new byte[9];
             CRC2 = new byte[2];
-            CRCApion = new byte[2];
+            CRC_Result = new byte[2];
             CRCTX = new byte[14];
 
 
@@ -387,10 +387,10 @@ namespace RFID_Demo_Software
 
                 FrameID = 0x01;
                 length = 0x00;
-                WordCnt = 0x32;
-                flags = 0x00;
-                buffer = 0x0F;
-                group = 0x0A;
+                IC = 0x32;
+                DLEN = 0x00;
+                param1 = 0x0F;
+                MSP = 0x0A;
 
 
                 Battery_Charge_button.Text = "Battery Charge";
@@ -402,10 +402,10 @@ namespace RFID_Demo_Software
 
 
                 Wordptr = 0x25;
-                // 0x0D = 13 bytes: command, WordCnt, flags and Wordptr (4), five page bytes, two
-                // CRC bytes, buffer and group.
+                // 0x0D = 13 bytes: command, IC, DLEN and Wordptr (4), five page bytes, two
+                // CRC bytes, param1 and MSP.
                 length = 0x0D;
-                flags = 0x40;
+                DLEN = 0x40;
                 Configure_Push_testBox.Text = Configure_Push_testBox.Text.ToString().PadLeft(2, '0'); //add to satisfy 16 bit
                 Page9[0] = 0x00;
                 Page9[1] = 0x00;
@@ -429,8 +429,8 @@ namespace RFID_Demo_Software
                 SendOut.Append(FrameID.ToString("X2"));
                 SendOut.Append(length.ToString("X2"));
                 SendOut.Append(command.ToString("X2"));
-                SendOut.Append(WordCnt.ToString("X2"));
-                SendOut.Append(flags.ToString("X2"));
+                SendOut.Append(IC.ToString("X2"));
+                SendOut.Append(DLEN.ToString("X2"));
                 SendOut.Append(Wordptr.ToString("X2"));
 
                 // The page bytes go out highest index first, so Page9[4] follows Wordptr directly.
@@ -460,8 +460,8 @@ namespace RFID_Demo_Software
                 // 1.
                 CRCTX[0] = length;
                 CRCTX[1] = command;
-                CRCTX[2] = WordCnt;
-                CRCTX[3] = flags;
+                CRCTX[2] = IC;
+                CRCTX[3] = DLEN;
                 CRCTX[4] = Wordptr;
                 CRCTX[5] = Page9[4];
                 CRCTX[6] = Page9[3];
@@ -470,17 +470,17 @@ namespace RFID_Demo_Software
                 CRCTX[9] = Page9[0];
                 CRCTX[10] = CRC2[0];
                 CRCTX[11] = CRC2[1];
-                CRCTX[12] = buffer;
-                CRCTX[13] = group;
+                CRCTX[12] = param1;
+                CRCTX[13] = MSP;
                 
                 i = 14;
 
-                // The CRC goes after the data and before buffer and group. CRCTX[10] to CRCTX[13]
+                // The CRC goes after the data and before param1 and MSP. CRCTX[10] to CRCTX[13]
                 // assume this order.
                 SendOut.Append(CRC2[0].ToString("X2"));
                 SendOut.Append(CRC2[1].ToString("X2"));
-                SendOut.Append(buffer.ToString("X2"));
-                SendOut.Append(group.ToString("X2"));
+                SendOut.Append(param1.ToString("X2"));
+                SendOut.Append(MSP.ToString("X2"));
 
 
                 BCC = BCC_calc(CRCTX, i); 
@@ -509,7 +509,7 @@ namespace RFID_Demo_Software
 
                 // The CRC runs over all nine bytes, including the status byte at offset 20, and a
                 // zero result on both bytes is the only match.
-                CRCApion = byteflip(crc.ComputeChecksumBytes(byteflip(Page10)));
+                CRC_Result = byteflip(crc.ComputeChecksumBytes(byteflip(Page10)));
                 U_Dat1_textBox.Visible = true;
                 U_Dat2_textBox.Visible = true;
                 U_Dat3_textBox.Visible = true;
@@ -521,7 +521,7 @@ namespace RFID_Demo_Software
                 Success_textBox.Text = "Fail";
                 Success_textBox.BackColor = Color.Red;
 
-                if (CRCApion[0] == 0 & CRCApion[1] == 0)
+                if (CRC_Result[0] == 0 & CRC_Result[1] == 0)
                 {
 
                     Pass_Fail_textBox.Text = "CRC Correct";
@@ -638,14 +638,14 @@ namespace RFID_Demo_Software
             string ss = null;
 
 
-            Byte length = 0, length1 = 0, FrameID, Wordptr, WordCnt, flags, buffer, group = 0;
+            Byte length = 0, length1 = 0, FrameID, Wordptr, IC, DLEN, param1, MSP = 0;
             byte BCC;
-            byte[] CRC2, CRCTX, CRCApion;
+            byte[] CRC2, CRCTX, CRC_Result;
             byte[] Page11 = new byte[6];
             byte[] Page11_flip = new byte[7];
             byte[] Page12 = new byte[9];
             CRC2 = new byte[2];
-            CRCApion = new byte[2];
+            CRC_Result = new byte[2];
             CRCTX = new byte[15];
             // Limits later typing in the box to 12 characters. Text already in the box is not
             // shortened.
@@ -672,18 +672,18 @@ namespace RFID_Demo_Software
                 length = 0x00;
 
                 if (Extended_Mode_button.Text == "Processing")
-                    WordCnt = 0x32;
+                    IC = 0x32;
                 else
-                    WordCnt = 0x32;
+                    IC = 0x32;
 
-                flags = 0x00;
-                buffer = 0x05;
-                group = 0x0A;
+                DLEN = 0x00;
+                param1 = 0x05;
+                MSP = 0x0A;
                 Wordptr = 0x7D;
-                // 0x0E = 14 bytes: command, WordCnt, flags and Wordptr (4), six page bytes, two
-                // CRC bytes, buffer and group.
+                // 0x0E = 14 bytes: command, IC, DLEN and Wordptr (4), six page bytes, two
+                // CRC bytes, param1 and MSP.
                 length = 0x0E;
-                flags = 0x48;
+                DLEN = 0x48;
 
                 // Padding turns an empty box into "00" and a single digit such as "5" into "05",
                 // so Substring(0, 2) below always has two characters.
@@ -732,8 +732,8 @@ namespace RFID_Demo_Software
                 SendOut.Append(FrameID.ToString("X2"));
                 SendOut.Append(length.ToString("X2"));
                 SendOut.Append(command.ToString("X2"));
-                SendOut.Append(WordCnt.ToString("X2"));
-                SendOut.Append(flags.ToString("X2"));
+                SendOut.Append(IC.ToString("X2"));
+                SendOut.Append(DLEN.ToString("X2"));
                 SendOut.Append(Wordptr.ToString("X2"));
 
                 // The page bytes go out highest index first, so Page11[5] follows Wordptr
@@ -763,8 +763,8 @@ namespace RFID_Demo_Software
                 // sequence that goes out.
                 CRCTX[0] = length;
                 CRCTX[1] = command;
-                CRCTX[2] = WordCnt;
-                CRCTX[3] = flags;
+                CRCTX[2] = IC;
+                CRCTX[3] = DLEN;
                 CRCTX[4] = Wordptr;
                 CRCTX[5] = Page11[5];
                 CRCTX[6] = Page11[4];
@@ -774,16 +774,16 @@ namespace RFID_Demo_Software
                 CRCTX[10] = Page11[0];
                 CRCTX[11] = CRC2[0];
                 CRCTX[12] = CRC2[1];
-                CRCTX[13] = buffer;
-                CRCTX[14] = group;
+                CRCTX[13] = param1;
+                CRCTX[14] = MSP;
 
                 // 15 = length + 1, because the length byte is included in the BCC.
                 i = 15;
 
                 SendOut.Append(CRC2[0].ToString("X2"));
                 SendOut.Append(CRC2[1].ToString("X2"));
-                SendOut.Append(buffer.ToString("X2"));
-                SendOut.Append(group.ToString("X2"));
+                SendOut.Append(param1.ToString("X2"));
+                SendOut.Append(MSP.ToString("X2"));
 
 
                 BCC = BCC_calc(CRCTX, i); 
@@ -808,7 +808,7 @@ namespace RFID_Demo_Software
 
 
                 // A zero result on both bytes is the only outcome treated as a match.
-                CRCApion = byteflip(crc.ComputeChecksumBytes(byteflip(Page12)));
+                CRC_Result = byteflip(crc.ComputeChecksumBytes(byteflip(Page12)));
                 U_Dat1_textBox.Visible = true;
                 U_Dat2_textBox.Visible = true;
                 U_Dat3_textBox.Visible = true;
@@ -820,7 +820,7 @@ namespace RFID_Demo_Software
                 Success_textBox.Text = "Fail";
                 Success_textBox.BackColor = Color.Red;
 
-                if (CRCApion[0] == 0 & CRCApion[1] == 0)
+                if (CRC_Result[0] == 0 & CRC_Result[1] == 0)
                 {
 
                     Pass_Fail_textBox.Text = "CRC Correct";

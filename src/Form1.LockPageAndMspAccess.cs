@@ -22,7 +22,7 @@ namespace RFID_Demo_Software
             StringBuilder transmit_text = new StringBuilder();
 
             byte Q = 0;
-            byte SEL_BYTE1, BLOCK_NR, COMMAND, CONTROL_BYTE2, CONTROL_BYTE3, CONTROL_BYTE4;
+            byte SOF, LEN, IC, DLEN, param1, MSP;
             byte LOCK_UNLOCK = 0;
             byte[] array;
             byte[] blockArray = new byte[1];
@@ -32,7 +32,7 @@ namespace RFID_Demo_Software
             Crc16Ccitt crc = new Crc16Ccitt(InitialCrcValue.NonZero2);
 
             String bcc_result_text = null;    
-            byte[] BCC_answer = new byte[2];
+            byte[] CRC_Result = new byte[2];
          
             //clear RAM fields
             U_Dat1_textBox.Text = "";
@@ -72,20 +72,20 @@ namespace RFID_Demo_Software
                     serialPort1.Parity = Parity.None;
                     
                     //block filled with command input
-                    SEL_BYTE1 = 0x01;
-                    BLOCK_NR = 0x08;
-                    COMMAND = 0x32;
-                    CONTROL_BYTE2 = 0x18;
-                    CONTROL_BYTE3 = 0x0F;
-                    CONTROL_BYTE4 = 0x0A;
-                    // array holds the frame in send order without SEL_BYTE1. Slots 4 to 6 are
+                    SOF = 0x01;
+                    LEN = 0x08;
+                    IC = 0x32;
+                    DLEN = 0x18;
+                    param1 = 0x0F;
+                    MSP = 0x0A;
+                    // array holds the frame in send order without SOF. Slots 4 to 6 are
                     // filled after the switch, once Q and its CRC are known.
-                    array[0] = BLOCK_NR;
+                    array[0] = LEN;
                     array[1] = command;
-                    array[2] = COMMAND;
-                    array[3] = CONTROL_BYTE2;
-                    array[8] = CONTROL_BYTE3;
-                    array[9] = CONTROL_BYTE4;
+                    array[2] = IC;
+                    array[3] = DLEN;
+                    array[8] = param1;
+                    array[9] = MSP;
 
                     //add data to lock switch and lock byte to the block
                     switch (lockpage_comboBox.SelectedItem.ToString())
@@ -383,12 +383,12 @@ namespace RFID_Demo_Software
                     }//END switch (lockpage_comboBox.SelectedItem.ToString())
 
                     //start of request construction and CRC calculation
-                    transmit_text.Append(SEL_BYTE1.ToString("X2"));
+                    transmit_text.Append(SOF.ToString("X2"));
 
-                    transmit_text.Append(BLOCK_NR.ToString("X2"));
+                    transmit_text.Append(LEN.ToString("X2"));
                     transmit_text.Append(command.ToString("X2"));
-                    transmit_text.Append(COMMAND.ToString("X2"));
-                    transmit_text.Append(CONTROL_BYTE2.ToString("X2"));
+                    transmit_text.Append(IC.ToString("X2"));
+                    transmit_text.Append(DLEN.ToString("X2"));
                     transmit_text.Append(Q.ToString("X2"));
 
                     blockArray[0] = Q;
@@ -400,16 +400,16 @@ namespace RFID_Demo_Software
 
                     transmit_text.Append(CRC[0].ToString("X2"));
                     transmit_text.Append(CRC[1].ToString("X2"));
-                    transmit_text.Append(CONTROL_BYTE3.ToString("X2"));
-                    transmit_text.Append(CONTROL_BYTE4.ToString("X2"));
+                    transmit_text.Append(param1.ToString("X2"));
+                    transmit_text.Append(MSP.ToString("X2"));
                     // These writes must happen after the CRC is computed and before BCC_calc reads
                     // array.
                     array[4] = Q;
                     array[5] = CRC[0];
                     array[6] = CRC[1];
 
-                    // The BCC is taken over all ten bytes of array, which starts at BLOCK_NR, so
-                    // SEL_BYTE1 is sent but not covered. This call must come after array[4] to
+                    // The BCC is taken over all ten bytes of array, which starts at LEN, so
+                    // SOF is sent but not covered. This call must come after array[4] to
                     // array[6] are written.
                     bcc_result_text = (BCC_calc(array, 10)).ToString("X2");
                     transmit_text.Append(bcc_result_text);
@@ -417,14 +417,14 @@ namespace RFID_Demo_Software
                     //END of request block construction and CRC calculation
 
                     strToSend = transmit_text.ToString();
-                    // The lock frame is 11 bytes, or 22 hex characters: SEL_BYTE1, BLOCK_NR,
-                    // command, COMMAND, CONTROL_BYTE2, Q, two CRC bytes, CONTROL_BYTE3,
-                    // CONTROL_BYTE4 and the BCC.
+                    // The lock frame is 11 bytes, or 22 hex characters: SOF, LEN,
+                    // command, IC, DLEN, Q, two CRC bytes, param1,
+                    // MSP and the BCC.
                     txsend_textBox.Text = strToSend;
 
                     read_text = COM_Transceive(strToSend); // The string received from Board
 
-                    BCC_answer = CRC_Check(read_text);
+                    CRC_Result = CRC_Check(read_text);
 
                     // The data boxes are shown whether or not the reply passes its check.
                     U_Dat1_textBox.Visible = true;
@@ -436,7 +436,7 @@ namespace RFID_Demo_Software
 
                     // CRC_Check returning two zero bytes is the pass condition. Any other pair
                     // means the reply failed its check, and none of its bytes are shown.
-                    if (BCC_answer[0] == 0x00 && BCC_answer[1] == 0x00)
+                    if (CRC_Result[0] == 0x00 && CRC_Result[1] == 0x00)
                     {
                         Pass_Fail_textBox.Text = "CRC correct";
                         Pass_Fail_textBox.BackColor = Color.Lime;
@@ -581,14 +581,14 @@ namespace RFID_Demo_Software
 
             StringBuilder transmit_text = new StringBuilder();
 
-            byte SEL_BYTE1, BLOCK_NR, COMMAND, CONTROL_BYTE2, CONTROL_BYTE3, CONTROL_BYTE4, Block8_BYTE;
+            byte SOF, LEN, IC, DLEN, param1, MSP, Block8_BYTE;
             byte LOCK_UNLOCK = 00;
             byte[] array;
             byte[] CRC = new byte[2];
 
             String bcc_result_text = null;
             byte[] page_buffer = new byte[7];
-            byte[] BCC_answer = new byte[2];
+            byte[] CRC_Result = new byte[2];
             byte[] buffer = new byte[15];
             array = new byte[6];
 
@@ -625,18 +625,18 @@ namespace RFID_Demo_Software
                 serialPort1.StopBits = StopBits.One;
                 serialPort1.Parity = Parity.None;
 
-                SEL_BYTE1 = 0x01;
-                BLOCK_NR = 0x00;
-                COMMAND = 0x32;
-                CONTROL_BYTE2 = 0x00;
-                CONTROL_BYTE3 = 0x0F;
-                CONTROL_BYTE4 = 0x0A;
+                SOF = 0x01;
+                LEN = 0x00;
+                IC = 0x32;
+                DLEN = 0x00;
+                param1 = 0x0F;
+                MSP = 0x0A;
 
                 Block8_BYTE = 0x7D;
 
                 // These values overwrite the ones set above, so 0x0E and 0x48 are what is sent.
-                BLOCK_NR = 0x0E;
-                CONTROL_BYTE2 = 0x48;
+                LEN = 0x0E;
+                DLEN = 0x48;
                 //pad out the beginning of the MSP access bytes with zeros to make a 6-byte long string
                 MSPAccess_textBox.Text = MSPAccess_textBox.Text.ToString().PadLeft(12, '0');
                 array[0] = byte.Parse(MSPAccess_textBox.Text.Substring(0, 2).ToString(), NumberStyles.HexNumber);
@@ -655,13 +655,13 @@ namespace RFID_Demo_Software
                 U_Dat5_label.Text = "MSP Data 5";
                 U_Dat6_label.Text = "MSP Data 6";
 
-                transmit_text.Append(SEL_BYTE1.ToString("X2"));
+                transmit_text.Append(SOF.ToString("X2"));
 
-                transmit_text.Append(BLOCK_NR.ToString("X2"));
+                transmit_text.Append(LEN.ToString("X2"));
                 transmit_text.Append(command.ToString("X2"));
-                transmit_text.Append(COMMAND.ToString("X2"));
+                transmit_text.Append(IC.ToString("X2"));
 
-                transmit_text.Append(CONTROL_BYTE2.ToString("X2"));
+                transmit_text.Append(DLEN.ToString("X2"));
                 transmit_text.Append(Block8_BYTE.ToString("X2"));
 
                 data_index = MSP430_Address_index;
@@ -681,15 +681,15 @@ namespace RFID_Demo_Software
                 page_buffer[6] = array[0];
 
                 // The CRC covers seven bytes: Block8_BYTE, then the six reversed data bytes.
-                // BLOCK_NR, the command bytes and CONTROL_BYTE2 are outside it.
+                // LEN, the command bytes and DLEN are outside it.
                 CRC = byteflip(crc.ComputeChecksumBytes(byteflip(page_buffer)));
 
-                // buffer mirrors every transmitted byte after SEL_BYTE1, in send order, and is the
+                // buffer mirrors every transmitted byte after SOF, in send order, and is the
                 // BCC input. Its length of 15 must match data_index.
-                buffer[0] = BLOCK_NR;
+                buffer[0] = LEN;
                 buffer[1] = command;
-                buffer[2] = COMMAND;
-                buffer[3] = CONTROL_BYTE2;
+                buffer[2] = IC;
+                buffer[3] = DLEN;
                 buffer[4] = Block8_BYTE;
                 buffer[5] = array[5];
                 buffer[6] = array[4];
@@ -699,26 +699,26 @@ namespace RFID_Demo_Software
                 buffer[10] = array[0];
                 buffer[11] = CRC[0];
                 buffer[12] = CRC[1];
-                buffer[13] = CONTROL_BYTE3;
-                buffer[14] = CONTROL_BYTE4;
+                buffer[13] = param1;
+                buffer[14] = MSP;
 
                 data_index = 15;
 
                 transmit_text.Append(CRC[0].ToString("X2"));
                 transmit_text.Append(CRC[1].ToString("X2"));
-                transmit_text.Append(CONTROL_BYTE3.ToString("X2"));
-                transmit_text.Append(CONTROL_BYTE4.ToString("X2"));
+                transmit_text.Append(param1.ToString("X2"));
+                transmit_text.Append(MSP.ToString("X2"));
 
                 bcc_result_text = (BCC_calc(buffer, data_index)).ToString("X2");
                 transmit_text.Append(bcc_result_text);
 
                 strToSend = transmit_text.ToString();
-                // The frame is 16 bytes, or 32 hex characters: SEL_BYTE1, BLOCK_NR, command,
-                // COMMAND, CONTROL_BYTE2, Block8_BYTE, six data bytes, two CRC bytes,
-                // CONTROL_BYTE3, CONTROL_BYTE4 and the BCC.
+                // The frame is 16 bytes, or 32 hex characters: SOF, LEN, command,
+                // IC, DLEN, Block8_BYTE, six data bytes, two CRC bytes,
+                // param1, MSP and the BCC.
                 txsend_textBox.Text = strToSend;
                 read_text = COM_Transceive(strToSend);
-                BCC_answer = CRC_Check(read_text);
+                CRC_Result = CRC_Check(read_text);
 
                 U_Dat1_textBox.Visible = true;
                 U_Dat2_textBox.Visible = true;
@@ -727,7 +727,7 @@ namespace RFID_Demo_Software
                 U_Dat5_textBox.Visible = true;
                 U_Dat6_textBox.Visible = true;
 
-                if (BCC_answer[0] == 0x00 && BCC_answer[1] == 0x00)
+                if (CRC_Result[0] == 0x00 && CRC_Result[1] == 0x00)
                 {
                     Pass_Fail_textBox.Text = "CRC Correct";
                     Pass_Fail_textBox.BackColor = Color.Lime;
