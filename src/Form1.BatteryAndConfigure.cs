@@ -131,7 +131,7 @@ namespace RFID_Demo_Software
                 if (CRC_Result[0] == 0 & CRC_Result[1] == 0)
                 {
                     Success_textBox.Text = "Success";
-                    Success_textBox.BackColor = Success_textBox.BackColor = Color.Lime;
+                    Success_textBox.BackColor = Color.Lime;
 
                     Pass_Fail_textBox.Text = "CRC Correct";
                     Pass_Fail_textBox.BackColor = Color.Lime;
@@ -414,7 +414,7 @@ namespace RFID_Demo_Software
                 // Only the first two characters are read, and they are read as decimal, so the
                 // value is 0 to 99. "7" becomes "07" and gives 7, while "123" is read as 12.
                 // Non-digit text throws FormatException, which is reported below.
-                Page9[4] = (byte)(Byte.Parse(Configure_Push_testBox.Text.Substring(0, 2).ToString(), System.Globalization.NumberStyles.Integer));
+                Page9[4] = Byte.Parse(Configure_Push_testBox.Text.Substring(0, 2), System.Globalization.NumberStyles.Integer);
                 length1 = 5;
 
                 U_Dat1_label.Text = "Page 2";
@@ -488,7 +488,7 @@ namespace RFID_Demo_Software
 
 
                 SendOut_temp = SendOut.ToString();
-                txsend_textBox.Text = SendOut_temp.ToString();
+                txsend_textBox.Text = SendOut_temp;
                 ss = COM_Transceive(SendOut_temp);
                 // An empty reply means the read timed out or the port failed.
                 if (ss == "") throw new TimeoutException();
@@ -789,7 +789,7 @@ namespace RFID_Demo_Software
                 BCC = BCC_calc(CRCTX, i); 
                 SendOut.Append(BCC.ToString("X2"));
                 SendOut_temp = SendOut.ToString();
-                txsend_textBox.Text = SendOut_temp.ToString();
+                txsend_textBox.Text = SendOut_temp;
                 ss = COM_Transceive(SendOut_temp);
                 // An empty reply means the read timed out or the port failed.
                 if (ss == "") throw new TimeoutException();

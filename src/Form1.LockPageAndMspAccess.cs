@@ -411,7 +411,7 @@ namespace RFID_Demo_Software
                     // The BCC is taken over all ten bytes of array, which starts at LEN, so
                     // SOF is sent but not covered. This call must come after array[4] to
                     // array[6] are written.
-                    bcc_result_text = (BCC_calc(array, 10)).ToString("X2");
+                    bcc_result_text = BCC_calc(array, 10).ToString("X2");
                     transmit_text.Append(bcc_result_text);
 
                     //END of request block construction and CRC calculation
@@ -709,7 +709,7 @@ namespace RFID_Demo_Software
                 transmit_text.Append(param1.ToString("X2"));
                 transmit_text.Append(MSP.ToString("X2"));
 
-                bcc_result_text = (BCC_calc(buffer, data_index)).ToString("X2");
+                bcc_result_text = BCC_calc(buffer, data_index).ToString("X2");
                 transmit_text.Append(bcc_result_text);
 
                 strToSend = transmit_text.ToString();

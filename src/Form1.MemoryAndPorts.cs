@@ -222,7 +222,7 @@ namespace RFID_Demo_Software
                     U_Dat5_label.Text = "Serial ";
                     U_Dat6_label.Text = "Serial LSB";
                     
-                    txsend_textBox.Text = tx.ToString();
+                    txsend_textBox.Text = tx;
                     string rx = COM_Transceive(tx);
                     // An empty reply means the read timed out or the port failed.
                     if (rx == "") throw new TimeoutException();
@@ -530,7 +530,7 @@ namespace RFID_Demo_Software
                     bcc = BCC_calc(rxb1, 8);
                     Rece.Append(bcc.ToString("X2"));
                     tx = Rece.ToString();
-                    txsend_textBox.Text = tx.ToString();  // display tx string
+                    txsend_textBox.Text = tx;  // display tx string
 
                     // The port is closed at the end of every page, so it has to be reopened here
                     // on each pass.
@@ -746,7 +746,7 @@ namespace RFID_Demo_Software
                 }
                 tx = Rece.ToString();
 
-                txsend_textBox.Text = tx.ToString();
+                txsend_textBox.Text = tx;
                 // This is a write only, and no reply is read. The port stays open after this
                 // handler. The other handlers close it before changing PortName.
                 serialPort1.Write(tx);

@@ -252,7 +252,7 @@ namespace RFID_Demo_Software
                 U_Dat4_label.Text = "Serial Nr.";
                 U_Dat5_label.Text = "Serial Nr.";
                 U_Dat6_label.Text = "Serial Nr.";
-                txsend_textBox.Text = Message.ToString();
+                txsend_textBox.Text = Message;
 
                 string data = null;
 
@@ -518,7 +518,7 @@ namespace RFID_Demo_Software
                         // two characters, so Substring(0, 2) cannot run short. The two characters
                         // are read as decimal: "05" gives 5 and a wait of 5 * 1000 + 1000 = 6000
                         // ms.
-                        byte MSP_Access_config = byte.Parse(Configure_MSP_Access_textBox.Text.Substring(0 + 0, 2).ToString(), System.Globalization.NumberStyles.Integer);
+                        byte MSP_Access_config = byte.Parse(Configure_MSP_Access_textBox.Text.Substring(0, 2), System.Globalization.NumberStyles.Integer);
                         Thread.Sleep(MSP_Access_config * 1000 + 1000); // ms
                     }
                     else
@@ -600,7 +600,7 @@ namespace RFID_Demo_Software
 
                 serialPort1.Write(Message);
 
-                txsend_textBox.Text = Message.ToString();
+                txsend_textBox.Text = Message;
 
                 string data = null;
 
@@ -830,7 +830,7 @@ namespace RFID_Demo_Software
 
                     Message = sb.ToString();
 
-                    txsend_textBox.Text = Message.ToString();
+                    txsend_textBox.Text = Message;
 
                     serialPort1.Write(Message);
                     // Cleared so the reply digits are not appended after the request.

@@ -458,7 +458,7 @@ namespace RFID_Demo_Software
 
                 mystring = builder.ToString();
 
-                txsend_textBox.Text = mystring.ToString();
+                txsend_textBox.Text = mystring;
 
                 // The response is treated as a hex string, two characters per byte. The parsing
                 // below needs at least 22 characters.
