@@ -352,11 +352,10 @@ namespace RFID_Demo_Software
             string tx;
             Crc16Ccitt crcSpecialInit = new Crc16Ccitt(InitialCrcValue.NonZero2);
 
-            byte pagelength;
-            byte data;
-            byte data1;
-            byte rb1;
-            byte rb2;
+            byte IC;
+            byte DLEN;
+            byte param1;
+            byte MSP;
             byte bcc;
 
             byte[] txb1 = new byte[2];
@@ -401,20 +400,20 @@ namespace RFID_Demo_Software
 
                 txb2[0] = 0x01;  // SOF
                 txb1[0] = 0x06;  // CMD: Read Page
-                data = 0x32;    // Block: p50
-                data1 = 0x08;   // read data: all 8 bytes of the page
-                rb1 = 0x00;
-                rb2 = 0x0A;
+                IC = 0x32;    // Block: p50
+                DLEN = 0x08;   // read data: all 8 bytes of the page
+                param1 = 0x00;
+                MSP = 0x0A;
 
                 txb1[1] = command;  // ADDR which command
                 // rxb1 holds the frame bytes after SOF for BCC_calc. Index 4 gets the page address
                 // on each pass.
                 rxb1[0] = txb1[0];
                 rxb1[1] = txb1[1];
-                rxb1[2] = data;
-                rxb1[3] = data1;
-                rxb1[6] = rb1;
-                rxb1[7] = rb2;
+                rxb1[2] = IC;
+                rxb1[3] = DLEN;
+                rxb1[6] = param1;
+                rxb1[7] = MSP;
 
                 // Reads pages 8 to 15 and then 40 to 55, 24 pages in all, because of the jump from
                 // 16 to 40 below. Each page address is four times the page number: page 8 gives
@@ -513,19 +512,17 @@ namespace RFID_Demo_Software
                             break;
                     }
 
-                    // add read page value
-                    pagelength = peadr;
 
                     // prepare tx string
                     Rece.Append(txb2[0].ToString("X2"));
                     Rece.Append(txb1[0].ToString("X2"));
                     Rece.Append(txb1[1].ToString("X2"));
-                    Rece.Append(data.ToString("X2"));
-                    Rece.Append(data1.ToString("X2"));
-                    Rece.Append(pagelength.ToString("X2"));
-                    Rece.Append(rb1.ToString("X2"));
-                    Rece.Append(rb2.ToString("X2"));
-                    rxb1[4] = pagelength;
+                    Rece.Append(IC.ToString("X2"));
+                    Rece.Append(DLEN.ToString("X2"));
+                    Rece.Append(peadr.ToString("X2"));
+                    Rece.Append(param1.ToString("X2"));
+                    Rece.Append(MSP.ToString("X2"));
+                    rxb1[4] = peadr;
                     // calculate checksum
                     bcc = BCC_calc(rxb1, 8);
                     Rece.Append(bcc.ToString("X2"));
@@ -710,7 +707,7 @@ namespace RFID_Demo_Software
 
             string tx;
 
-            byte[] rx2b1 = new byte[20];
+            byte[] txb = new byte[20];
             int m = 0;
 
             Battery_Charge_button.Text = "Battery Charge";
@@ -725,24 +722,24 @@ namespace RFID_Demo_Software
                 serialPort1.Parity = Parity.None;
 
                 // ******* communicate the MSP WRITE command to PE *******
-                rx2b1[0] = 0x01;    // SOF BYTE
-                rx2b1[1] = 0x0A;    // DEVICE ID
-                rx2b1[2] = 0x1A;    // CMD
-                rx2b1[3] = 0x05;
-                rx2b1[4] = 0x10;
-                rx2b1[5] = 0x55;
-                rx2b1[6] = 0x55;
-                rx2b1[7] = 0x01;
-                rx2b1[8] = 0x08;
-                rx2b1[9] = 0xC2;
-                rx2b1[10] = 0x01;
-                rx2b1[11] = 0x0E;
+                txb[0] = 0x01;    // SOF BYTE
+                txb[1] = 0x0A;    // DEVICE ID
+                txb[2] = 0x1A;    // CMD
+                txb[3] = 0x05;
+                txb[4] = 0x10;
+                txb[5] = 0x55;
+                txb[6] = 0x55;
+                txb[7] = 0x01;
+                txb[8] = 0x08;
+                txb[9] = 0xC2;
+                txb[10] = 0x01;
+                txb[11] = 0x0E;
                 // calc checksum
-                rx2b1[12] = LRC_calc(rx2b1, 12);
+                txb[12] = LRC_calc(txb, 12);
 
                 for (m = 0; m < 13; m++)
                 {
-                    Rece.Append(rx2b1[m].ToString("X2"));
+                    Rece.Append(txb[m].ToString("X2"));
                 }
                 tx = Rece.ToString();
 
